@@ -1,9 +1,6 @@
-using ClientCoreEx.Model.Request;
-using ClientCoreEx.Model.Response;
 using ClientCoreEx.ProviderClient;
 using RestSharp;
 using System;
-using System.Runtime.Remoting.Contexts;
 using System.Threading.Tasks;
 
 namespace Dorvilix.ProviderClient
