@@ -7,6 +7,8 @@ namespace Dorvilix.ProviderClient
 {
     public class DorvilixProviderClient : IProviderClient<string>
     {
+        public string BaseUrl { get; set; } = "https://orders.example/Uber/index.php/";
+
         string IProviderClient<string>.AcceptOrder(string orderId)
         {
             throw new NotSupportedException();
@@ -74,7 +76,7 @@ namespace Dorvilix.ProviderClient
 
         async Task<string> IProviderClient<string>.GetMenusAsync(string storeId, string menuType)
         {
-            string url = "https://orders.example/Uber/index.php/OrderController/get_menu/" + storeId + "/" + menuType;
+            string url = BaseUrl + "OrderController/get_menu/" + storeId + "/" + menuType;
             Uri uri = new Uri(url);
             var client = new RestClient(uri);
             var request = new RestRequest(uri, Method.Get);
@@ -113,7 +115,7 @@ namespace Dorvilix.ProviderClient
 
         async Task<string> IProviderClient<string>.GetStoreAsync(string storeId)
         {
-            string url = "https://orders.example/Uber/index.php/StoreController/get_store/" + storeId;
+            string url = BaseUrl + "StoreController/get_store/" + storeId;
             Uri uri = new Uri(url);
             var client = new RestClient(uri);
             var request = new RestRequest(uri, Method.Get);
@@ -172,7 +174,7 @@ namespace Dorvilix.ProviderClient
 
         async Task<string> IProviderClient<string>.UpdateMenuItemAsync(string storeId, string menuItemId, string requestBody)
         {
-            string url = "https://orders.example/Uber/index.php/OrderController/update_item/" + storeId + "/" + menuItemId;
+            string url = BaseUrl + "OrderController/update_item/" + storeId + "/" + menuItemId;
             Uri uri = new Uri(url);
             var client = new RestClient(uri);
             var request = new RestRequest(uri, Method.Post);
@@ -192,7 +194,7 @@ namespace Dorvilix.ProviderClient
 
         async Task<string> IProviderClient<string>.UploadMenuAsync(string storeId, string requestBody)
         {
-            string url = "https://orders.example/Uber/index.php/OrderController/upload_menu/" + storeId;
+            string url = BaseUrl + "OrderController/upload_menu/" + storeId;
             Uri uri = new Uri(url);
             var client = new RestClient(uri);
             var request = new RestRequest(uri, Method.Post);
