@@ -30,6 +30,11 @@ namespace DorvilixStandIn
             var stores = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "stores.json"))).AsArray();
             var menus = new Dictionary<(string StoreId, string MenuType), JsonObject>();
             JsonNode Store(string storeId) => stores.FirstOrDefault(s => (string)s["id"] == storeId);
+            async System.Threading.Tasks.Task<JsonObject> ReadObject(HttpRequest request)
+            {
+                try { return JsonNode.Parse(await new StreamReader(request.Body).ReadToEndAsync()) as JsonObject; }
+                catch (System.Text.Json.JsonException) { return null; }
+            }
 
             app.MapPost("/oauth/v2/token", async (HttpRequest request) =>
             {
@@ -55,9 +60,7 @@ namespace DorvilixStandIn
             app.MapPost("/Uber/index.php/OrderController/upload_menu/{storeId}", async (string storeId, HttpRequest request) =>
             {
                 if (Store(storeId) == null) return Results.NotFound();
-                JsonObject menu;
-                try { menu = JsonNode.Parse(await new StreamReader(request.Body).ReadToEndAsync()) as JsonObject; }
-                catch (System.Text.Json.JsonException) { menu = null; }
+                var menu = await ReadObject(request);
                 if (menu?["menu_type"] is not JsonValue type || type.GetValueKind() != System.Text.Json.JsonValueKind.String
                     || menu["items"] is not JsonArray items || items.Any(i => i is not JsonObject || i["id"] == null))
                     return Results.BadRequest(new JsonObject { ["error"] = "invalid_menu" });
@@ -72,9 +75,7 @@ namespace DorvilixStandIn
 
             app.MapPost("/Uber/index.php/OrderController/update_item/{storeId}/{menuItemId}", async (string storeId, string menuItemId, HttpRequest request) =>
             {
-                JsonObject change;
-                try { change = JsonNode.Parse(await new StreamReader(request.Body).ReadToEndAsync()) as JsonObject; }
-                catch (System.Text.Json.JsonException) { change = null; }
+                var change = await ReadObject(request);
                 if (change == null) return Results.BadRequest(new JsonObject { ["error"] = "invalid_item" });
                 lock (menus)
                 {
