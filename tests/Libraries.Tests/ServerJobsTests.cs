@@ -13,7 +13,9 @@ namespace Libraries.Tests
     /// <summary> Jobs 1, 2 and 6 to 9, against the stand-in started on a free loopback port. </summary>
     public class ServerJobsTests : IAsyncDisposable
     {
-        private readonly WebApplication standIn = DorvilixStandIn.StandIn.Start(0, "client-1", "secret-1");
+        // base64-style, as issued secrets often are: "+", "/" and "=" must be form-encoded
+        private const string Secret = "q7+Xk/2=";
+        private readonly WebApplication standIn = DorvilixStandIn.StandIn.Start(0, "client-1", Secret);
         private readonly IProviderClient<string> client;
         private string TokenUrl => standIn.Urls.First() + "/oauth/v2/token";
 
@@ -27,7 +29,7 @@ namespace Libraries.Tests
         [Fact]
         public async Task ProviderTokenIsTypeAndTokenAndAWrongSecretThrows()
         {
-            var token = await AccessToken.GetProviderToken(TokenUrl, "client-1", "secret-1", "client_credentials", "menus");
+            var token = await AccessToken.GetProviderToken(TokenUrl, "client-1", Secret, "client_credentials", "menus");
             Assert.Matches("^Bearer [0-9a-f]{32}$", token);
 
             var refused = await Assert.ThrowsAsync<AccessTokenException>(() => AccessToken.GetProviderToken(TokenUrl, "client-1", "wrong", "client_credentials", "menus"));
@@ -38,7 +40,7 @@ namespace Libraries.Tests
         [Fact]
         public async Task IntegratorProviderTokenSendsTheCode()
         {
-            var token = await AccessToken.GetIntegratorProviderToken(TokenUrl, "client-1", "secret-1", "authorization_code", "menus", "code-1");
+            var token = await AccessToken.GetIntegratorProviderToken(TokenUrl, "client-1", Secret, "authorization_code", "menus", "code-1");
             Assert.StartsWith("Bearer ", token);
         }
 

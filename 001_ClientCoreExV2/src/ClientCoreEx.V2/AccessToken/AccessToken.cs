@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using RestSharp;
 using System;
+using System.Net;
 using System.Threading.Tasks;
 
 namespace ClientCoreEx.AccessToken
@@ -34,7 +35,7 @@ namespace ClientCoreEx.AccessToken
 
         public static async Task<string> GetIntegratorProviderToken(string url, string clientId, string clientSecret, string grant_type, string clientScope, string code, string redirect_uri = "https://store.example/Uber/index.php/StoreController/my_code")
         {
-            return await GetProviderToken(url, clientId, clientSecret, grant_type, clientScope, "&code=" + code + "&redirect_uri=" + redirect_uri);
+            return await GetProviderToken(url, clientId, clientSecret, grant_type, clientScope, "&code=" + WebUtility.UrlEncode(code) + "&redirect_uri=" + WebUtility.UrlEncode(redirect_uri));
         }
 
         public static async Task<string> GetProviderToken(string url, string clientId, string clientSecret, string grant_type, string clientScope, string parameter = "")
@@ -43,7 +44,7 @@ namespace ClientCoreEx.AccessToken
             Uri uri = new Uri(url);
             var client = new RestClient(uri);
             var request = new RestRequest(uri, Method.Post);
-            string _params = "grant_type=" + grant_type + "&client_id=" + clientId + "&client_secret=" + clientSecret + "&scope=" + clientScope + parameter;
+            string _params = "grant_type=" + WebUtility.UrlEncode(grant_type) + "&client_id=" + WebUtility.UrlEncode(clientId) + "&client_secret=" + WebUtility.UrlEncode(clientSecret) + "&scope=" + WebUtility.UrlEncode(clientScope) + parameter;
             request.AddParameter("application/x-www-form-urlencoded", _params, ParameterType.RequestBody);
             Serilog.Log.Information("client.ExecuteAsync");
             RestResponse response = await client.ExecuteAsync(request);
