@@ -29,8 +29,7 @@ namespace ClientCoreEx.JsonFile
             }
 
             // JSON轉換物件
-            T T = JsonConvert.DeserializeObject<T>(jsonString);
-            return T;
+            return JsonConvert.DeserializeObject<T>(jsonString);
         }
 
         /// <summary> 將資料寫入JSON檔案 </summary>
