@@ -56,7 +56,7 @@ namespace ClientCoreEx.AccessToken
                 var expiresIn = tokenCreateTime.AddSeconds(accessToken.ExpiresIn);
                 accessToken.CretaeTime = tokenCreateTime.ToString("O");
                 accessToken.ExpiresTime = expiresIn.ToString("O");
-                return await Task.FromResult(accessToken.TokenType + " " + accessToken.Token);
+                return accessToken.TokenType + " " + accessToken.Token;
             }
             Serilog.Log.Error(url + ": " + response?.Content + ".");
             throw new AccessTokenException(url + ": " + response?.Content + ".");

@@ -85,7 +85,7 @@ namespace Dorvilix.ProviderClient
             {
                 throw new Exception("Execute Exception:" + uri.OriginalString);
             }
-            return await Task.FromResult(response.Content);
+            return response.Content;
         }
 
         string IProviderClient<string>.GetOrderDetail(string orderId)
@@ -124,7 +124,7 @@ namespace Dorvilix.ProviderClient
             {
                 throw new Exception("Execute Exception:" + uri.OriginalString);
             }
-            return await Task.FromResult(response.Content);
+            return response.Content;
         }
 
         string IProviderClient<string>.SetHolidayHours(string storeId, string holidayHours)
@@ -184,7 +184,7 @@ namespace Dorvilix.ProviderClient
             {
                 throw new Exception("Execute Exception:" + uri.OriginalString);
             }
-            return await Task.FromResult(response.Content);
+            return response.Content;
         }
 
         string IProviderClient<string>.UploadMenu(string storeId, string requestBody)
@@ -204,7 +204,7 @@ namespace Dorvilix.ProviderClient
             {
                 throw new Exception("Execute Exception:" + uri.OriginalString);
             }
-            return await Task.FromResult(response.Content);
+            return response.Content;
         }
     }
 }
