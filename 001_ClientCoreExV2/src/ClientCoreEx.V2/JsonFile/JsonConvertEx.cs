@@ -1,8 +1,7 @@
 using System.IO;
 using Newtonsoft.Json;
 
-namespace
-ClientCoreEx.JsonFile
+namespace ClientCoreEx.JsonFile
 {
     public class JsonConvertEx
     {
