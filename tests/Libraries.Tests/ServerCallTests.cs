@@ -10,8 +10,8 @@ using Xunit;
 
 namespace Libraries.Tests
 {
-    /// <summary> Jobs 1, 2 and 6 to 9, against the stand-in started on a free loopback port. </summary>
-    public class ServerJobsTests : IAsyncDisposable
+    /// <summary> Token and order server calls, against the stand-in started on a free loopback port. </summary>
+    public class ServerCallTests : IAsyncDisposable
     {
         // base64-style, as issued secrets often are: "+", "/" and "=" must be form-encoded
         private const string Secret = "q7+Xk/2=";
@@ -19,7 +19,7 @@ namespace Libraries.Tests
         private readonly IProviderClient<string> client;
         private string TokenUrl => standIn.Urls.First() + "/oauth/v2/token";
 
-        public ServerJobsTests()
+        public ServerCallTests()
         {
             client = new DorvilixProviderClient { BaseUrl = standIn.Urls.First() + "/Uber/index.php/" };
         }
