@@ -53,9 +53,9 @@ namespace ClientCoreEx.AccessToken
             {
                 AccessToken accessToken = JsonConvert.DeserializeObject<AccessToken>(response.Content);
                 var tokenCreateTime = DateTime.Now;
-                var expiresIn = tokenCreateTime.AddSeconds(accessToken.ExpiresIn);
+                var expiresTime = tokenCreateTime.AddSeconds(accessToken.ExpiresIn);
                 accessToken.CretaeTime = tokenCreateTime.ToString("O");
-                accessToken.ExpiresTime = expiresIn.ToString("O");
+                accessToken.ExpiresTime = expiresTime.ToString("O");
                 return accessToken.TokenType + " " + accessToken.Token;
             }
             Serilog.Log.Error(url + ": " + response?.Content + ".");
